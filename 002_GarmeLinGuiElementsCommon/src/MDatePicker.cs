@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using GarmeLin.Base;
-using GarmeLin.Services;
 using GarmeLin.Utils;
 
 namespace GarmeLin.GuiElements.Common {

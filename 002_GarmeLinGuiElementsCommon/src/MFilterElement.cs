@@ -1,6 +1,5 @@
 using GarmeLin.GuiElements.Common.AutoFilterTypes;
 using GarmeLin.Model;
-using GarmeLin.Tools;
 using GarmeLin.Utils;
 using System;
 using System.Collections.Generic;

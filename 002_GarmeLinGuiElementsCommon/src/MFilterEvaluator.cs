@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using GarmeLin.GuiElements.Common.SearchTreeNodes;
 using GarmeLin.Utils;
 
 namespace GarmeLin.GuiElements.Common

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using GarmeLin.Icons.FontIcon;
+using GarmeLin.Icons;
+using static GarmeLin.Icons.FontIcon;
 
 namespace GarmeLin.GuiElements.Common {
     /// <summary>

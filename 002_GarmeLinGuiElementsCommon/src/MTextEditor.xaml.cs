@@ -330,7 +330,7 @@ namespace GarmeLin.GuiElements.Common
             }
         }
 
-        public GarmeLin.GuiElements.MTextInformation GetTextFileInformation()
+        public MTextInformation GetTextFileInformation()
         {
             // With no remembered path the extension is empty, and name and path below stay unset.
             string fileExtension = Path.GetExtension(_filePath);

@@ -30,5 +30,102 @@ namespace MyParts.Model {
 			// parents linked by reference.
 			context.StorageLocations.AddRange(locations);
 		}
+
+		void AddManufacturers(DatabaseContext context) {
+			IList<Manufacturer> manufacturers = new List<Manufacturer>();
+			manufacturers.Add(new Manufacturer() {
+				Name = "NXP Semiconductors",
+				ShortName = "NXP",
+				URL = "https://www.nxp.com"
+			});
+			manufacturers.Add(new Manufacturer() {
+				Name = "Texas Instruments",
+				ShortName = "TI",
+				URL = "https://www.ti.com"
+			});
+			context.Manufacturers.AddRange(manufacturers);
+		}
+
+		void AddPackages(DatabaseContext context) {
+			IList<Package> packages = new List<Package>();
+			var categoryTO = new PackageCategory() {
+				Name = "TO",
+				Description = "Transistor Outline"
+			};
+			// Stored in a field so the parts seeded later can use this package.
+			packageTO92 = new Package() {
+				PackageCategory = categoryTO,
+				Mounting = Mounts.THT,
+				PinCount = 3,
+				PinPitch = 1.27,
+				Name = "TO-92",
+				Description = "Plastic transistor package with three leads"
+			};
+			packages.Add(packageTO92);
+			packages.Add(new Package() {
+				PackageCategory = categoryTO,
+				Mounting = Mounts.THT,
+				PinCount = 3,
+				PinPitch = 2.54,
+				Name = "TO-220",
+				Description = "Power package with a mounting tab"
+			});
+			context.Packages.AddRange(packages);
+		}
+
+		void AddPartCategories(DatabaseContext context) {
+			IList<PartCategory> categories = new List<PartCategory>();
+			var semiconductors = new PartCategory() {
+				ParentCategory = rootPartCategory,
+				IsGroup = true,
+				Name = "Semiconductors",
+				Description = "Active components"
+			};
+			categories.Add(semiconductors);
+			categories.Add(new PartCategory() {
+				ParentCategory = semiconductors,
+				Name = "Bipolar transistors",
+				Description = "NPN and PNP transistors"
+			});
+			categories.Add(new PartCategory() {
+				ParentCategory = rootPartCategory,
+				Name = "Resistors",
+				Description = "Fixed resistors"
+			});
+			context.PartCategories.AddRange(categories);
+		}
+
+		void AddStatCounters(DatabaseContext context) {
+			context.StatCounters.Add(new StatCounter() { Name = "PartsAdded", Value = 0 });
+			context.StatCounters.Add(new StatCounter() { Name = "PartsExported", Value = 0 });
+		}
+
+		void AddSettings(DatabaseContext context) {
+			context.Settings.Add(new Setting() { Name = "Language", Value = "en" });
+			context.Settings.Add(new Setting() { Name = "ExportFileType", Value = "CSV" });
+		}
+
+		/// <summary>
+		/// Places parts in the BC NPN compartment, in TO-92; needs AddStorageLocations and
+		/// AddPackages to have run.
+		/// </summary>
+		void AddParts(DatabaseContext context) {
+			IList<Part> parts = new List<Part>();
+			parts.Add(new Part() {
+				Name = "BC547",
+				Description = "NPN general purpose transistor",
+				Package = packageTO92,
+				StorageLocation = storageNPN,
+				Quantity = 20
+			});
+			parts.Add(new Part() {
+				Name = "BC337",
+				Description = "NPN switching transistor",
+				Package = packageTO92,
+				StorageLocation = storageNPN,
+				Quantity = 10
+			});
+			context.Parts.AddRange(parts);
+		}
 	}
 }

@@ -16,6 +16,7 @@ namespace MyParts.Model
             AddPartCategories(context);
             AddStatCounters(context);
             AddSettings(context);
+            AddParts(context);
             // The derived initializer's seeding runs only after every Add step has been queued, so
             // the default and extra records are all in place beforehand.
             base.Seed(context);

@@ -1,8 +1,6 @@
 using GarmeLin.GuiElements.Form;
-using GarmeLin.GuiElements.Form.FormProperties;
 using GarmeLin.Model.FormElements;
 using MyParts.Model;
-using MyParts.Pages.Controls;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows;

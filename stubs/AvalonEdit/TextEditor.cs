@@ -1,0 +1,123 @@
+// Stand-in for ICSharpCode.AvalonEdit, which no registry serves here: only the members that
+// GarmeLin's MTextEditor uses. The editor really holds, loads, selects and searches text (its text
+// area is a plain WPF TextBox); syntax highlighting and custom drawing do nothing.
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+using ICSharpCode.AvalonEdit.Document;
+using ICSharpCode.AvalonEdit.Editing;
+using ICSharpCode.AvalonEdit.Highlighting;
+
+[assembly: XmlnsDefinition("http://icsharpcode.net/sharpdevelop/avalonedit", "ICSharpCode.AvalonEdit")]
+
+namespace ICSharpCode.AvalonEdit
+{
+    public class TextEditor : ContentControl
+    {
+        public static readonly DependencyProperty ShowLineNumbersProperty =
+            DependencyProperty.Register("ShowLineNumbers", typeof(bool), typeof(TextEditor), new PropertyMetadata(false));
+
+        public static readonly DependencyProperty WordWrapProperty =
+            DependencyProperty.Register("WordWrap", typeof(bool), typeof(TextEditor), new PropertyMetadata(false,
+                (d, e) => ((TextEditor)d).TextArea.TextWrapping = (bool)e.NewValue ? TextWrapping.Wrap : TextWrapping.NoWrap));
+
+        public TextEditor()
+        {
+            TextArea = new TextArea(Document);
+            Content = TextArea;
+        }
+
+        public TextDocument Document { get; } = new TextDocument();
+
+        public TextArea TextArea { get; }
+
+        public IHighlightingDefinition SyntaxHighlighting { get; set; }
+
+        public bool ShowLineNumbers
+        {
+            get { return (bool)GetValue(ShowLineNumbersProperty); }
+            set { SetValue(ShowLineNumbersProperty, value); }
+        }
+
+        public bool WordWrap
+        {
+            get { return (bool)GetValue(WordWrapProperty); }
+            set { SetValue(WordWrapProperty, value); }
+        }
+
+        public string Text
+        {
+            get { return TextArea.Text; }
+            set { TextArea.Text = value; }
+        }
+
+        public int LineCount => Document.LineCount;
+
+        public int CaretOffset
+        {
+            get { return TextArea.CaretIndex; }
+            set { TextArea.CaretIndex = value; }
+        }
+
+        public void Load(string fileName)
+        {
+            using (var stream = File.OpenRead(fileName))
+            {
+                Load(stream);
+            }
+        }
+
+        /// <summary>
+        /// Reads the whole stream, taking the encoding from its byte order mark (UTF-8 without one).
+        /// </summary>
+        public void Load(Stream stream)
+        {
+            using (var reader = new StreamReader(stream, System.Text.Encoding.UTF8, true, 4096, true))
+            {
+                Text = reader.ReadToEnd();
+            }
+        }
+
+        public void Select(int start, int length) => TextArea.Select(start, length);
+
+        /// <summary>
+        /// Line numbers start at 1.
+        /// </summary>
+        public void ScrollToLine(int line) => TextArea.ScrollToLine(line - 1);
+
+        public void ScrollToHorizontalOffset(double offset) => TextArea.ScrollToHorizontalOffset(offset);
+    }
+
+    public struct TextViewPosition
+    {
+        public TextViewPosition(TextLocation location)
+        {
+            Location = location;
+        }
+
+        public TextLocation Location { get; }
+    }
+}
+
+namespace ICSharpCode.AvalonEdit.Editing
+{
+    /// <summary>
+    /// The editing surface; as a TextBox it handles caret, selection and the clipboard and undo
+    /// commands itself, and keeps the document's text up to date.
+    /// </summary>
+    public class TextArea : TextBox
+    {
+        public TextArea(TextDocument document)
+        {
+            AcceptsReturn = true;
+            AcceptsTab = true;
+            HorizontalScrollBarVisibility = ScrollBarVisibility.Auto;
+            VerticalScrollBarVisibility = ScrollBarVisibility.Auto;
+            TextChanged += (s, e) => document.Text = Text;
+            TextView = new Rendering.TextView(this, document);
+        }
+
+        public Rendering.TextView TextView { get; }
+    }
+}
