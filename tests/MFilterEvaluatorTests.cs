@@ -23,9 +23,9 @@ namespace Tests
             new Dictionary<string, object> { { "Name", "NE555" }, { "Package", null }, { "Stock", 0 }, { "MinStock", 5 } }
         };
 
-        private static string[] Matches(string expression, Dictionary<string, MFilterColumnType> schema = null)
+        private static string[] Matches(string expression, Dictionary<string, MFilterColumnType> schema)
         {
-            MCompiledFilter filter = MFilterEvaluator.Compile(expression, schema ?? Schema, out string error);
+            MCompiledFilter filter = MFilterEvaluator.Compile(expression, schema, out string error);
             Assert.True(filter != null, error);
             return Rows.Where(filter.IsMatch).Select(r => (string)r["Name"]).ToArray();
         }
@@ -49,7 +49,7 @@ namespace Tests
         [Fact]
         public void BlankFilterMatchesEveryRow()
         {
-            Assert.Equal(4, Matches("  ").Length);
+            Assert.Equal(4, Matches("  ", Schema).Length);
         }
 
         [Theory]
@@ -60,7 +60,7 @@ namespace Tests
         [InlineData("NOT (BC OR LM)", new[] { "NE555" })]
         public void OrBindsLooserThanAndThanNot(string expression, string[] expected)
         {
-            Assert.Equal(expected, Matches(expression));
+            Assert.Equal(expected, Matches(expression, Schema));
         }
 
         [Theory]
@@ -72,7 +72,7 @@ namespace Tests
         [InlineData("\"\"", new[] { "NE555" })]
         public void TermsMatchAnyValueOfTheRow(string expression, string[] expected)
         {
-            Assert.Equal(expected, Matches(expression));
+            Assert.Equal(expected, Matches(expression, Schema));
         }
 
         [Theory]
@@ -85,7 +85,7 @@ namespace Tests
         [InlineData("[Stock] < [MinStock]", new[] { "BC557", "NE555" })]
         public void ComparisonsCompareNumbersAsNumbersAndTextIgnoringCase(string expression, string[] expected)
         {
-            Assert.Equal(expected, Matches(expression));
+            Assert.Equal(expected, Matches(expression, Schema));
         }
 
         [Theory]
@@ -104,7 +104,7 @@ namespace Tests
         public void WithoutSchemaColumnComparisonsAreRefused()
         {
             Assert.Equal("Column comparisons are not allowed in this filter.", CompileError("[Stock] > 5", null));
-            Assert.Equal(new[] { "BC547" }, Matches("BC547"));
+            Assert.Equal(new[] { "BC547" }, Matches("bc547", null));
         }
 
         [Theory]

@@ -26,6 +26,12 @@ namespace ICSharpCode.AvalonEdit
         {
             TextArea = new TextArea(Document);
             Content = TextArea;
+            // Focus given to the editor goes on to the text area, where typing and selection happen.
+            GotKeyboardFocus += (s, e) =>
+            {
+                if (e.NewFocus == this)
+                    TextArea.Focus();
+            };
         }
 
         public TextDocument Document { get; } = new TextDocument();
