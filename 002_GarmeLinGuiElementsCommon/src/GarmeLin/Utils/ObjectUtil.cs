@@ -22,9 +22,12 @@ namespace GarmeLin.Utils
             return listType?.GetGenericArguments()[0];
         }
 
+        /// <summary>
+        /// True for the numeric types and their nullable forms.
+        /// </summary>
         public static bool IsNumericType(Type type)
         {
-            return NumericTypes.Contains(type);
+            return NumericTypes.Contains(Nullable.GetUnderlyingType(type) ?? type);
         }
 
         private static bool IsList(Type type)
