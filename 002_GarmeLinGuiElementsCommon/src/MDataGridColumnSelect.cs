@@ -14,17 +14,23 @@ namespace GarmeLin.GuiElements.Common
     {
         private readonly ListBox _columnList = new ListBox { MinHeight = 200 };
 
+        private readonly List<ColumnDef> _columns;
+
         public MDataGridColumnSelect(List<ColumnDef> columns)
         {
+            _columns = columns;
             foreach (ColumnDef column in columns.Where(c => c.IsShowInSelectColumnsDialog))
             {
-                _columnList.Items.Add(new CheckBox
+                var checkBox = new CheckBox
                 {
                     Content = column.Header,
                     Tag = column.FieldName,
                     IsChecked = column.IsVisible,
                     IsEnabled = column.IsHideableInSelectColumnsDialog
-                });
+                };
+                // The check box takes the click from its row: select the row before it toggles.
+                checkBox.PreviewMouseLeftButtonDown += (s, e) => _columnList.SelectedItem = s;
+                _columnList.Items.Add(checkBox);
             }
 
             var moveButtons = new StackPanel();
@@ -39,14 +45,21 @@ namespace GarmeLin.GuiElements.Common
         }
 
         /// <summary>
-        /// The states in the order shown.
+        /// The states in the order shown, with the columns the dialog does not list kept at their
+        /// places.
         /// </summary>
         public IEnumerable<MDataGridColumnState> ColumnStates
         {
             get
             {
-                return _columnList.Items.Cast<CheckBox>()
-                    .Select(c => new MDataGridColumnState { FieldName = (string)c.Tag, IsVisible = c.IsChecked == true });
+                List<MDataGridColumnState> states = _columnList.Items.Cast<CheckBox>()
+                    .Select(c => new MDataGridColumnState { FieldName = (string)c.Tag, IsVisible = c.IsChecked == true }).ToList();
+                for (int i = 0; i < _columns.Count; i++)
+                {
+                    if (!_columns[i].IsShowInSelectColumnsDialog)
+                        states.Insert(i, new MDataGridColumnState { FieldName = _columns[i].FieldName, IsVisible = _columns[i].IsVisible });
+                }
+                return states;
             }
         }
 
