@@ -249,7 +249,7 @@ namespace GarmeLin.GuiElements.Common
                             // The address becomes the name only when it ends in an accepted text
                             // format, e.g. one ending in /docs/readme.txt yields readme.txt;
                             // otherwise the placeholder name is kept.
-                            var name = "<FromWeb>";
+                            var name = "FromWeb";
                             if (sourceUrl.EndsWithIgnoreCaseAny(FileUtil.ACCEPTED_TEXT_FORMATS))
                             {
                                 name = Path.GetFileName(sourceUrl);
@@ -524,8 +524,8 @@ namespace GarmeLin.GuiElements.Common
 
         private void SearchNext(bool goForward)
         {
-            // Does nothing when there is no match list or it holds a single entry.
-            if (_allMatches == null || _allMatches.Count <= 1)
+            // Does nothing when there is no match list or it is empty.
+            if (_allMatches == null || _allMatches.Count == 0)
             {
                 return;
             }
@@ -540,9 +540,9 @@ namespace GarmeLin.GuiElements.Common
             }
             else
             {
-                // Backward takes the last match ending at or before the caret, wrapping to the
-                // last.
-                nextResult = _allMatches.AsEnumerable().Reverse().FirstOrDefault(m => m.Offset + m.Length <= caretOffset) ?? _allMatches?.Last();
+                // Backward takes the last match ending at or before the selection's start, so the
+                // one before the selected match, wrapping to the last.
+                nextResult = _allMatches.AsEnumerable().Reverse().FirstOrDefault(m => m.Offset + m.Length <= TextEditor.SelectionStart) ?? _allMatches?.Last();
             }
 
             SearchMatchesCount = _allMatches.Count;

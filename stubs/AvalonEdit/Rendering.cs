@@ -1,9 +1,11 @@
 // Part of the AvalonEdit stand-in (see TextEditor.cs): the view, renderers, highlighting, search
-// and printing that MTextEditor calls. Highlighting and drawing do nothing; search really searches.
+// and printing that MTextEditor calls. Highlighting does nothing; the background renderers are drawn
+// over the text area, and search really searches.
 using System;
 using System.Collections.Generic;
-using System.Linq;
+using System.Collections.ObjectModel;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using ICSharpCode.AvalonEdit.Document;
@@ -22,7 +24,11 @@ namespace ICSharpCode.AvalonEdit.Rendering
         void Draw(TextView textView, DrawingContext drawingContext);
     }
 
-    public class TextView
+    /// <summary>
+    /// A layer lying over the text area, the same size, that draws the background renderers in
+    /// the text area's coordinates and lets the mouse through.
+    /// </summary>
+    public class TextView : FrameworkElement
     {
         private readonly TextArea _textArea;
         private readonly TextDocument _document;
@@ -31,21 +37,48 @@ namespace ICSharpCode.AvalonEdit.Rendering
         {
             _textArea = textArea;
             _document = document;
+            IsHitTestVisible = false;
+            ClipToBounds = true;
+            var renderers = new ObservableCollection<IBackgroundRenderer>();
+            renderers.CollectionChanged += (s, e) => InvalidateVisual();
+            BackgroundRenderers = renderers;
+            textArea.AddHandler(ScrollViewer.ScrollChangedEvent, new ScrollChangedEventHandler((s, e) => InvalidateVisual()), true);
         }
 
         /// <summary>
-        /// Kept for the owner; the stand-in draws none of them.
+        /// Redrawn when one is added or removed, on InvalidateLayer and on scrolling.
         /// </summary>
-        public IList<IBackgroundRenderer> BackgroundRenderers { get; } = new List<IBackgroundRenderer>();
+        public IList<IBackgroundRenderer> BackgroundRenderers { get; }
 
         public bool VisualLinesValid => true;
 
-        public double ActualWidth => _textArea.ActualWidth;
-
         public void EnsureVisualLines() => _textArea.UpdateLayout();
 
-        public void InvalidateLayer(KnownLayer layer)
+        public void InvalidateLayer(KnownLayer layer) => InvalidateVisual();
+
+        protected override void OnRender(DrawingContext drawingContext)
         {
+            foreach (IBackgroundRenderer renderer in BackgroundRenderers)
+                renderer.Draw(this, drawingContext);
+        }
+
+        /// <summary>
+        /// A rectangle for each screen line the segment covers, as the text area shows it now.
+        /// </summary>
+        internal IEnumerable<Rect> GetRectsForSegment(TextSegment segment)
+        {
+            var rects = new List<Rect>();
+            for (int offset = segment.StartOffset; offset < segment.StartOffset + segment.Length; ++offset)
+            {
+                Rect rect = Rect.Union(_textArea.GetRectFromCharacterIndex(offset), _textArea.GetRectFromCharacterIndex(offset, true));
+                if (rect.IsEmpty)
+                    continue;
+                if (rects.Count > 0 && rects[rects.Count - 1].Top == rect.Top)
+                    rects[rects.Count - 1] = Rect.Union(rects[rects.Count - 1], rect);
+                else
+                    rects.Add(rect);
+            }
+            return rects;
         }
 
         /// <summary>
@@ -60,7 +93,7 @@ namespace ICSharpCode.AvalonEdit.Rendering
 
     public static class BackgroundGeometryBuilder
     {
-        public static IEnumerable<Rect> GetRectsForSegment(TextView textView, TextSegment segment) => Enumerable.Empty<Rect>();
+        public static IEnumerable<Rect> GetRectsForSegment(TextView textView, TextSegment segment) => textView.GetRectsForSegment(segment);
     }
 }
 

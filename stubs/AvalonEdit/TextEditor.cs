@@ -1,6 +1,7 @@
 // Stand-in for ICSharpCode.AvalonEdit, which no registry serves here: only the members that
 // GarmeLin's MTextEditor uses. The editor really holds, loads, selects and searches text (its text
-// area is a plain WPF TextBox); syntax highlighting and custom drawing do nothing.
+// area is a plain WPF TextBox, with the background renderers drawn over it); syntax highlighting
+// does nothing.
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
@@ -25,7 +26,10 @@ namespace ICSharpCode.AvalonEdit
         public TextEditor()
         {
             TextArea = new TextArea(Document);
-            Content = TextArea;
+            var layers = new Grid();
+            layers.Children.Add(TextArea);
+            layers.Children.Add(TextArea.TextView);
+            Content = layers;
             // Focus given to the editor goes on to the text area, where typing and selection happen.
             GotKeyboardFocus += (s, e) =>
             {
@@ -60,11 +64,16 @@ namespace ICSharpCode.AvalonEdit
 
         public int LineCount => Document.LineCount;
 
+        /// <summary>
+        /// The end of the selection, where Select leaves the caret.
+        /// </summary>
         public int CaretOffset
         {
-            get { return TextArea.CaretIndex; }
+            get { return TextArea.SelectionStart + TextArea.SelectionLength; }
             set { TextArea.CaretIndex = value; }
         }
+
+        public int SelectionStart => TextArea.SelectionStart;
 
         public void Load(string fileName)
         {
@@ -76,21 +85,27 @@ namespace ICSharpCode.AvalonEdit
 
         /// <summary>
         /// Reads the whole stream, taking the encoding from its byte order mark (UTF-8 without one).
+        /// The loaded text starts a fresh undo history.
         /// </summary>
         public void Load(Stream stream)
         {
             using (var reader = new StreamReader(stream, System.Text.Encoding.UTF8, true, 4096, true))
             {
+                // Turning undo off clears the text box's undo stack.
+                TextArea.IsUndoEnabled = false;
                 Text = reader.ReadToEnd();
+                TextArea.IsUndoEnabled = true;
             }
         }
 
         public void Select(int start, int length) => TextArea.Select(start, length);
 
         /// <summary>
-        /// Line numbers start at 1.
+        /// Line numbers start at 1. The text box counts wrapped screen lines, so it scrolls to the
+        /// screen line holding the document line's first character.
         /// </summary>
-        public void ScrollToLine(int line) => TextArea.ScrollToLine(line - 1);
+        public void ScrollToLine(int line)
+            => TextArea.ScrollToLine(TextArea.GetLineIndexFromCharacterIndex(Document.GetOffset(new TextLocation(line, 1))));
 
         public void ScrollToHorizontalOffset(double offset) => TextArea.ScrollToHorizontalOffset(offset);
     }

@@ -22,11 +22,11 @@ namespace GarmeLin.Utils
         public static readonly string[] ACCEPTED_TEXT_FORMATS = TextFormats.Keys.ToArray();
 
         /// <summary>
-        /// The format's name for an extension such as ".md", ignoring case; "Unknown" for any other.
+        /// The format's name for an extension such as ".md", ignoring case; "Unknown" for any other or none.
         /// </summary>
         public static string GetTextFormat(string extension)
         {
-            return TextFormats.TryGetValue(extension, out string format) ? format : "Unknown";
+            return extension != null && TextFormats.TryGetValue(extension, out string format) ? format : "Unknown";
         }
     }
 }
