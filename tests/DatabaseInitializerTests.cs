@@ -67,6 +67,7 @@ namespace Tests
                 {
                     Assert.Equal("BC NPN", part.StorageLocation.Name);
                     Assert.Equal("TO-92", part.Package.Name);
+                    Assert.Equal("Bipolar transistors", part.PartCategory.Name);
                 });
                 Assert.NotEmpty(context.StatCounters.Local);
                 Assert.NotEmpty(context.Settings.Local);

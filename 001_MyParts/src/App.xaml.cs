@@ -20,11 +20,14 @@ namespace MyParts
             Database.SetInitializer(new DatabaseInitializer());
 
             List<PartCategory> partCategories;
+            string exportFileType;
             using (var context = new DatabaseContext())
             {
                 // Loading all categories links each to its parent and subcategories.
                 PartCategory root = context.PartCategories.ToList().First(c => c.ParentCategory == null);
                 partCategories = root.SubCategories.ToList();
+                // The export form starts with the stored file type.
+                exportFileType = context.Settings.First(s => s.Name == "ExportFileType").Value;
             }
 
             var exportChoices = new FormGroup();
@@ -36,7 +39,7 @@ namespace MyParts
             exportChoices.Properties["ExportFileType"] = new FormElement
             {
                 Choices = new List<string> { "CSV", "XML" },
-                Value = "CSV"
+                Value = exportFileType
             };
 
             new Window

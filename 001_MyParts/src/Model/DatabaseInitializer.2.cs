@@ -82,11 +82,12 @@ namespace MyParts.Model {
 				Description = "Active components"
 			};
 			categories.Add(semiconductors);
-			categories.Add(new PartCategory() {
+			categoryBipolar = new PartCategory() {
 				ParentCategory = semiconductors,
 				Name = "Bipolar transistors",
 				Description = "NPN and PNP transistors"
-			});
+			};
+			categories.Add(categoryBipolar);
 			categories.Add(new PartCategory() {
 				ParentCategory = rootPartCategory,
 				Name = "Resistors",
@@ -106,13 +107,14 @@ namespace MyParts.Model {
 		}
 
 		/// <summary>
-		/// Places parts in the BC NPN compartment, in TO-92; needs AddStorageLocations and
-		/// AddPackages to have run.
+		/// Places bipolar transistors in the BC NPN compartment, in TO-92; needs AddStorageLocations,
+		/// AddPackages and AddPartCategories to have run.
 		/// </summary>
 		void AddParts(DatabaseContext context) {
 			IList<Part> parts = new List<Part>();
 			parts.Add(new Part() {
 				Name = "BC547",
+				PartCategory = categoryBipolar,
 				Description = "NPN general purpose transistor",
 				Package = packageTO92,
 				StorageLocation = storageNPN,
@@ -120,6 +122,7 @@ namespace MyParts.Model {
 			});
 			parts.Add(new Part() {
 				Name = "BC337",
+				PartCategory = categoryBipolar,
 				Description = "NPN switching transistor",
 				Package = packageTO92,
 				StorageLocation = storageNPN,

@@ -30,6 +30,7 @@ namespace MyParts.Model
         private StorageLocation storageNPN;
         private PartCategory rootPartCategory;
         private Package packageTO92;
+        private PartCategory categoryBipolar;
 
         /// <summary>
         /// This method adds to the empty database the records that are 
