@@ -110,6 +110,7 @@ namespace Tests
         [Theory]
         [InlineData("\"BC547", "A quoted string is not terminated.")]
         [InlineData("BC547 )", "Unexpected token: )")]
+        [InlineData("\"BC547\" \"TO-92\"", "Unexpected token: \"TO-92\"")]
         [InlineData("and BC547", "Operator AND has no first operand.")]
         [InlineData("BC547 AND", "Unexpected end of the filter expression.")]
         [InlineData("(BC547", "Unexpected end of the filter expression.")]

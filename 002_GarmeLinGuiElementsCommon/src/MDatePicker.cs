@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -79,6 +80,10 @@ namespace GarmeLin.GuiElements.Common {
 
             if (get != null && get.Count > 0) {
                 ve = get[0];
+                // An error replaced by another while the field stays invalid changes only the
+                // collection, not the property, so its changes are followed too.
+                ((INotifyCollectionChanged)get).CollectionChanged -= MDatePicker_ValidationErrorsChanged;
+                ((INotifyCollectionChanged)get).CollectionChanged += MDatePicker_ValidationErrorsChanged;
             }
 
             CurrentValidationError = ve;

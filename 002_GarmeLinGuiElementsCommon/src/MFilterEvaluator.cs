@@ -127,7 +127,7 @@ namespace GarmeLin.GuiElements.Common
             List<string> buffer = new();
             Func<string, bool> IsKeywordOrOperator = (t)
                 => t.EqualsWithIgnoreCase(OPERATOR_AND) || t.EqualsWithIgnoreCase(OPERATOR_OR) || t.EqualsWithIgnoreCase(OPERATOR_NOT)
-                   || t == PARENTHESIS_OPEN || t == PARENTHESIS_CLOSE || IsComparisonOperator(t) || IsColumn(t);
+                   || t == PARENTHESIS_OPEN || t == PARENTHESIS_CLOSE || IsComparisonOperator(t) || IsColumn(t) || IsQuoted(t);
 
             foreach (var t in tokens)
             {
@@ -563,9 +563,9 @@ namespace GarmeLin.GuiElements.Common
             string token = tokens[index++];
 
             // Guard terhadap operator pada posisi operand pertama
-            if (IsComparisonOperator(token))
+            if (IsComparisonOperator(token) || token.EqualsWithIgnoreCase(OPERATOR_AND) || token.EqualsWithIgnoreCase(OPERATOR_OR))
             {
-                error = StringUtil.GetResourceText("FilterErrorOperatorWithoutFirstOperand", token);
+                error = StringUtil.GetResourceText("FilterErrorOperatorWithoutFirstOperand", token.ToUpperInvariant());
                 return null;
             }
 

@@ -317,7 +317,7 @@ namespace GarmeLin.GuiElements.Common
                 // Any failure, including a failed write, is logged and reported with a toast
                 // instead of being thrown.
                 Log.Error("EXCEPTION: ", ex);
-                DialogManager.Instance.ShowNotificationToast(NotificationToast.NotificationType.Info, StringUtil.GetResourceText("ToastHeaderError"), StringUtil.GetResourceText("MMarkdownViewerSaveAsFailed"), FontIcon.FontIconType.IconNone);
+                DialogManager.Instance.ShowNotificationToast(NotificationToast.NotificationType.Error, StringUtil.GetResourceText("ToastHeaderError"), StringUtil.GetResourceText("MMarkdownViewerSaveAsFailed"), FontIcon.FontIconType.IconNone);
             }
         }
 

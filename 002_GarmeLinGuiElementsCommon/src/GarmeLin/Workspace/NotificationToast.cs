@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
 using System.Windows.Threading;
 using GarmeLin.GuiElements.Common;
 using static GarmeLin.Icons.FontIcon;
@@ -15,7 +16,8 @@ namespace GarmeLin.Workspace
     {
         public enum NotificationType
         {
-            Info
+            Info,
+            Error
         }
 
         private static readonly TimeSpan ShowTime = TimeSpan.FromSeconds(4);
@@ -32,7 +34,8 @@ namespace GarmeLin.Workspace
 
             var layout = new StackPanel { Margin = new Thickness(12) };
             layout.Children.Add(new MIcon { Icon = icon });
-            layout.Children.Add(new TextBlock { Text = header, FontWeight = FontWeights.Bold });
+            layout.Children.Add(new TextBlock { Text = header, FontWeight = FontWeights.Bold,
+                Foreground = type == NotificationType.Error ? Brushes.Firebrick : SystemColors.ControlTextBrush });
             layout.Children.Add(new TextBlock { Text = message, MaxWidth = 320, TextWrapping = TextWrapping.Wrap });
             Content = layout;
 
