@@ -25,8 +25,7 @@ namespace GarmeLin.GuiElements.Common {
         }
 
         private static void OnIconChanged(DependencyObject sender, DependencyPropertyChangedEventArgs o) {
-            MIcon mIcon = sender as MIcon;
-            if (mIcon is MIcon me) {
+            if (sender is MIcon me) {
                 FontIconType newIconType = (FontIconType)o.NewValue;
                 // IconNone leaves the font family and remembered set unchanged.
                 if (newIconType == FontIconType.IconNone)

@@ -22,7 +22,7 @@ namespace GarmeLin.GuiElements.Common
             var fileSizeFormat = StringUtil.GetResourceText("MTextEditorInfoFileSizeFormat");
             // Divides by 1024, so 2,560 characters give 2.5. The format receives both this and the
             // raw count.
-            var fileSizeKb = (double)textInfo.FileSize / 1024.0;
+            var fileSizeKb = textInfo.FileSize / 1024.0;
             FormElement formattedFileSizeElement = Dto2Model.CreateFormElement(string.Format(fileSizeFormat, fileSizeKb, textInfo.FileSize));
             // Stored under the key the layout binds to for the size row.
             properties.Properties["FormattedFileSize"] = formattedFileSizeElement;
