@@ -75,15 +75,15 @@ namespace GarmeLin.GuiElements.Common {
         /// </summary>
         public void MDatePicker_ValidationErrorsChanged(object sender, EventArgs e) {
             ValidationError ve = null;
-            var get = DependencyPropertyDescriptor.FromProperty(Validation.ErrorsProperty, typeof(DatePicker)).GetValue(this)
+            var errors = DependencyPropertyDescriptor.FromProperty(Validation.ErrorsProperty, typeof(DatePicker)).GetValue(this)
                                             as ReadOnlyObservableCollection<ValidationError>;
 
-            if (get != null && get.Count > 0) {
-                ve = get[0];
+            if (errors != null && errors.Count > 0) {
+                ve = errors[0];
                 // An error replaced by another while the field stays invalid changes only the
                 // collection, not the property, so its changes are followed too.
-                ((INotifyCollectionChanged)get).CollectionChanged -= MDatePicker_ValidationErrorsChanged;
-                ((INotifyCollectionChanged)get).CollectionChanged += MDatePicker_ValidationErrorsChanged;
+                ((INotifyCollectionChanged)errors).CollectionChanged -= MDatePicker_ValidationErrorsChanged;
+                ((INotifyCollectionChanged)errors).CollectionChanged += MDatePicker_ValidationErrorsChanged;
             }
 
             CurrentValidationError = ve;

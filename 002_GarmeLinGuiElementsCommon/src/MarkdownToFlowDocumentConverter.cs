@@ -15,7 +15,7 @@ namespace GarmeLin.GuiElements.Common
         /// Built once and shared by every conversion, limited to the extensions the XAML renderer
         /// supports.
         /// </summary>
-        private static readonly MarkdownPipeline TaskListPipeline = MarkdownXaml.UseXamlSupportedExtensions(
+        private static readonly MarkdownPipeline XamlSupportedPipeline = MarkdownXaml.UseXamlSupportedExtensions(
             new MarkdownPipelineBuilder()
         ).Build();
 
@@ -25,7 +25,7 @@ namespace GarmeLin.GuiElements.Common
             if (value == null)
                 return null;
 
-            var flowDocument = MarkdownXaml.ToFlowDocument((string)value, TaskListPipeline);
+            var flowDocument = MarkdownXaml.ToFlowDocument((string)value, XamlSupportedPipeline);
 
             // A missing resource gives null and the default background stays.
             var brush = Application.Current.TryFindResource("MBrushInputFieldBackgroundDefault") as Brush;
